@@ -1,0 +1,10 @@
+using UnityEngine;
+using UnityEngine.SceneManagement;
+
+public class GSF_MainMenu : MonoBehaviour
+{
+    public void PlayBtn()
+    {
+        SceneManager.LoadScene(Scenes.Gameplay.ToString());
+    }
+}

@@ -1,0 +1,9 @@
+using UnityEngine;
+
+public class PlayerCar : MonoBehaviour
+{
+    public void Revive()
+    {
+        GameplayManager.Instance.currentGameStatus = GameStatus.Playing;
+    }
+}

@@ -1,0 +1,8 @@
+/// <summary>
+/// Each member's name is a scene's name.
+/// </summary>
+public enum Scenes
+{
+    MainMenu,
+    Gameplay
+}
