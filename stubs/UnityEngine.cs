@@ -227,6 +227,8 @@ namespace UnityEngine
                 Sync(child.gameObject);
         }
 
+        static void SyncRoots() => Objects.Where(go => go.transform.parent is null).ToList().ForEach(Sync);
+
         public static void Frame(float deltaTime)
         {
             if (pendingScene != null)
@@ -235,13 +237,13 @@ namespace UnityEngine
                 pendingScene = null;
                 foreach (GameObject go in Objects)
                     go.dropped = true;
-                Objects.ToList().ForEach(Sync);
+                SyncRoots();
                 Objects = new List<GameObject>();
                 routines.Clear();
                 building = true;
                 build();
                 building = false;
-                Objects.ToList().ForEach(Sync);
+                SyncRoots();
             }
 
             Time.deltaTime = deltaTime * Time.timeScale;
