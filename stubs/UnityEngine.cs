@@ -10,14 +10,12 @@ namespace UnityEngine
 {
     public class Object
     {
-        internal bool dropped;
-
         public virtual string name { get; set; }
 
         /// <summary>
         /// As in Unity, an object of a scene that was unloaded compares equal to null.
         /// </summary>
-        internal virtual bool Dropped => dropped;
+        internal virtual bool Dropped => false;
 
         public static bool operator ==(Object a, Object b) => a is null || a.Dropped ? b is null || b.Dropped : ReferenceEquals(a, b);
 
@@ -38,6 +36,10 @@ namespace UnityEngine
     public class GameObject : Object
     {
         internal readonly List<Component> components = new List<Component>();
+
+        internal bool dropped;
+
+        internal override bool Dropped => dropped;
 
         public RectTransform transform { get; }
 
