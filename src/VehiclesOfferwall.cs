@@ -57,10 +57,12 @@ public class VehiclesOfferwall : MonoBehaviour
 
         ConsoliAds.Instance.LoadRewarded(SequenceID);
 
-        // Stays null until CheckRewardedVideo receives a callback while a video is available.
+        // Stays null until CheckRewardedVideo receives a callback while a video is available, and is
+        // cleared once it has run, so a later video rewards nothing it was not asked for.
         if (onVideoCompleteEvent != null)
         {
             onVideoCompleteEvent();
+            onVideoCompleteEvent = null;
         }
     }
 
@@ -70,7 +72,7 @@ public class VehiclesOfferwall : MonoBehaviour
         {
             showVideoBtn.interactable = true;
             infoTxt.text = "Watch Ad to unlock this vehicle";
-            // A null argument keeps the callback from the previous call.
+            // A null argument keeps a callback from an earlier call that has not run yet.
             if (onVideoComplete != null)
             {
                 onVideoCompleteEvent = onVideoComplete;

@@ -139,6 +139,9 @@ public class GameTests : IDisposable
         Assert.True(Vehicles[4].isLocked);
         Play("wait 1", "click UnlockBtn 3", "click WatchBtn");
         Assert.False(Saved._vehiclesInfo[4].isLocked);
+        Play("wait 1");
+        ConsoliAds.Instance.ShowRewarded(0);
+        Assert.Equal(0f, Vehicles[4].price);
     }
 
     [Fact]
