@@ -38,7 +38,11 @@ public class VehicleSelection : MonoBehaviour
 
         //Local save data setup
         if (SaveData.Instance._vehiclesInfo.Count < vehicleItems.Length)
+        {
+            // A shorter save, e.g. after a vehicle was added, keeps the locks it already holds.
+            LoadLocalSaveData();
             UpdateLocalSaveData();
+        }
         else
             LoadLocalSaveData();
         //Local save data setup

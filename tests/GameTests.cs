@@ -72,6 +72,13 @@ public class GameTests : IDisposable
         Play("wait 3");
         Assert.False(Vehicles[1].isLocked);
         Assert.Equal(new[] { "10", "2", "3" }, Texts("Price"));
+
+        SaveData.Instance._vehiclesInfo.RemoveAt(4);
+        GSF_SaveLoad.SaveProgress();
+        GameManager.Instance.Initialized = false;
+        Program.Start();
+        Play("wait 3");
+        Assert.False(Saved._vehiclesInfo[1].isLocked);
     }
 
     [Fact]
