@@ -78,6 +78,8 @@ public class ReviveOfferWall : MonoBehaviour
 
     void RewardedVideoCompleted()
     {
+        // Only the revive added here last time is removed; the Inspector's listeners stay.
+        OnRewardedVideoComplete.RemoveAllListeners();
         OnRewardedVideoComplete.AddListener(() =>
         {
             FindObjectOfType<PlayerCar>().Revive();

@@ -40,6 +40,8 @@ namespace UnityEngine.Events
 
         public void AddListener(UnityAction call) => listeners += call;
 
+        public void RemoveAllListeners() => listeners = null;
+
         public void Invoke() => listeners?.Invoke();
     }
 }
