@@ -49,7 +49,7 @@ public class ReviveOfferWall : MonoBehaviour
 
     /// <summary>
     /// The bar drains from full to empty over lifetimeOfOfferwall seconds (5 by default). When it
-    /// finishes, this object is deactivated, which also removes the ad callback in OnDisable.
+    /// finishes unwatched, this object is deactivated, which also removes the ad callback in OnDisable.
     /// </summary>
     void StartLifetimer()
     {
@@ -89,6 +89,8 @@ public class ReviveOfferWall : MonoBehaviour
 
         GSF_AdsManager.HideBanner();
         OfferWall.SetActive(false);
+        // Stops the offer's timer, so it does not hide this object and with it a later offer.
+        timerProgressBar.DOKill();
 
         rewardedVideoShown = false;
 

@@ -170,6 +170,8 @@ public class GameTests : IDisposable
         Assert.Equal(GameStatus.Playing, GameplayManager.Instance.currentGameStatus);
         Assert.False(revive.OfferWall.activeSelf);
         Assert.False(ConsoliAds.Instance.BannerShown);
+        Play("wait 5.5", "crash 60");
+        Assert.True(revive.OfferWall.activeInHierarchy);
     }
 
     [Fact]
