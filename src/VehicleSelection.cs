@@ -149,10 +149,9 @@ public class VehicleSelection : MonoBehaviour
             }
 
             Button selectBtn = Helper.FindChild(VehicleItemsUI[i], "SelectBtn").GetComponent<Button>();
-            int ind2 = i;
             selectBtn.onClick.AddListener(() =>
             {
-                SelectVehicle(ind2);
+                SelectVehicle(ind);
             });
         }
     }
