@@ -212,8 +212,7 @@ public class VehicleSelection : MonoBehaviour
         // Hides this screen, which shows the banner again via OnDisable, before starting play
         // through the main menu.
         gameObject.SetActive(false);
-        GSF_MainMenu mm = FindObjectOfType<GSF_MainMenu>();
-        mm.PlayBtn();
+        FindObjectOfType<GSF_MainMenu>().PlayBtn();
     }
 
     public void UnlockWithCoins(int index)
