@@ -37,14 +37,11 @@ public class VehicleSelection : MonoBehaviour
         SpawnItems();
 
         //Local save data setup
+        LoadLocalSaveData();
+        // A shorter save, e.g. after a vehicle was added, keeps the locks it already holds and is
+        // filled up to every vehicle.
         if (SaveData.Instance._vehiclesInfo.Count < vehicleItems.Length)
-        {
-            // A shorter save, e.g. after a vehicle was added, keeps the locks it already holds.
-            LoadLocalSaveData();
             UpdateLocalSaveData();
-        }
-        else
-            LoadLocalSaveData();
         //Local save data setup
 
         UpdateUI();
